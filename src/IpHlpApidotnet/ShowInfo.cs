@@ -1,0 +1,7 @@
+namespace IpHlpApidotnet
+{
+    public enum ShowInfo
+    {
+        Costs
+    }
+}
