@@ -350,6 +350,11 @@ namespace IpHlpApidotnet
 		}
 		public void Load(string filename)
 		{
+			if (filename != null && filename != string.Empty)
+			{
+				_ConfigFileName = filename;
+			}
+
 			if (System.IO.File.Exists(ConfigFileName))
 			{
 				System.IO.FileStream fs = System.IO.File.OpenRead(ConfigFileName);
