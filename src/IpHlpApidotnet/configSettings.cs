@@ -35,14 +35,13 @@ namespace IpHlpApidotnet
         }
 
         /// <summary>
-        /// Compares by IPv4 numeric value and port, not by reference. Address.Address throws for
-        /// IPv6.
+        /// Compares by address value and port, not by reference, for IPv4 and IPv6 alike.
         /// </summary>
         public new bool Contains(IPEndPoint Item)
         {
             foreach (var ProxyAddressAndPort in this)
             {
-                if (ProxyAddressAndPort.Address.Address == Item.Address.Address && ProxyAddressAndPort.Port == Item.Port)
+                if (ProxyAddressAndPort.Address.Equals(Item.Address) && ProxyAddressAndPort.Port == Item.Port)
                     return true;
             }
             return false;
