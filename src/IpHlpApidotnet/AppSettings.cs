@@ -126,6 +126,10 @@ namespace IpHlpApidotnet
 
 				}
 			}
+			if (rkSetup != null)
+			{
+				rkSetup.Close();
+			}
 		}
 
 		public bool LaunchOnStartup
@@ -334,9 +338,10 @@ namespace IpHlpApidotnet
 
 			try
 			{
-				System.IO.FileStream fs = System.IO.File.Create(ConfigFileName);
-				XMLFormat.Serialize(fs, defaultInstance);
-				fs.Close();
+				using (System.IO.FileStream fs = System.IO.File.Create(ConfigFileName))
+				{
+					XMLFormat.Serialize(fs, defaultInstance);
+				}
 			}
 			catch(Exception ex)
 			{
@@ -367,9 +372,9 @@ namespace IpHlpApidotnet
 				}
 				catch(Exception ex)
 				{
+					fs.Close();
 					if (_ErrorLevel < 2)
 					{
-						fs.Close();
 						System.IO.File.Delete(ConfigFileName);
 						Load(null);
 						_ErrorLevel++;
